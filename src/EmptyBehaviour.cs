@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A component that has no behaviour of its own.
+/// </summary>
+public class EmptyBehaviour : MonoBehaviour
+{
+}

@@ -114,7 +114,7 @@ public class TrashTailController : MonoBehaviour
         }
         GameObject.Find("wftfd").transform.Find("Canvas").Find("Text").transform.GetComponent<Text>().text = wdname + "\n" + "的投放点";
         gameObject.transform.Find("Canvas").Find("Text").transform.GetComponent<Text>().text = wdname;
-        tcsManager.Instance.Ranking[0].fzfs(wdname, tailScore, wetCount, dryCount, recyclableCount, hazardousCount);
+        tcsManager.Instance.Ranking[0].SetScore(wdname, tailScore, wetCount, dryCount, recyclableCount, hazardousCount);
         gameObject.transform.Find("Canvas").Find("Text").transform.Find("Image").GetComponent<Image>().sprite = GameMenu.Instance.TileSprites[GameMenu.Instance.TileIndex];
     }
     private void FixedUpdate()
@@ -279,7 +279,7 @@ public class TrashTailController : MonoBehaviour
                     }
                     weiba = new GameObject[0];
                 }
-                tcsManager.Instance.Ranking[0].fzfs(wdname, tailScore, wetCount, dryCount, recyclableCount, hazardousCount);
+                tcsManager.Instance.Ranking[0].SetScore(wdname, tailScore, wetCount, dryCount, recyclableCount, hazardousCount);
                 // Returns to the empty-tail two-slot state so the next pickup grows from the drop
                 // point.
                 trailPositions = new Vector3[2];

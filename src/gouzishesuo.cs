@@ -53,7 +53,8 @@ public class gouzishesuo : MonoBehaviour
     }
     public void Retract()
     {
-      
+        isExtending = false;
+        isRetracting = true;
     }
     
 }

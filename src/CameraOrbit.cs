@@ -19,7 +19,7 @@ public class CameraOrbit : MonoBehaviour
         {
             // Within ±3.5° of zero the camera snaps to zero angle and position; the 6° steps below
             // can overshoot, and this window catches the return.
-            if (orbitCamera.transform.localEulerAngles.y > -3.5f && orbitCamera.transform.localEulerAngles.y < 3.5f)
+            if (orbitCamera.transform.localEulerAngles.y > 356.5f || orbitCamera.transform.localEulerAngles.y < 3.5f)
             {
                 orbitCamera.transform.localEulerAngles = new Vector3(0, 0, 0);
                 orbitCamera.transform.localPosition = new Vector3(0, 0, 0);

@@ -31,7 +31,7 @@ public class CameraOrbit : MonoBehaviour
                 // Looks up "player" by name every frame; it must exist in the scene.
                 orbitCamera.transform.RotateAround(GameObject.Find("player").gameObject.transform.position, new Vector3(0, 1, 0), -6);
             }
-            if (orbitCamera.transform.localEulerAngles.y > 180 && orbitCamera.transform.localEulerAngles.y < 360)
+            else if (orbitCamera.transform.localEulerAngles.y > 180 && orbitCamera.transform.localEulerAngles.y < 360)
             {
                 orbitCamera.transform.RotateAround(GameObject.Find("player").gameObject.transform.position, new Vector3(0, 1, 0), 6);
             }

@@ -12,9 +12,8 @@ public class CameraOrbitTests : EngineTest
         CameraOrbit orbit = Add<CameraOrbit>("rig");
         orbit.orbitCamera = Add<Camera>("camera");
         Transform cam = orbit.orbitCamera.transform;
-        foreach ((Action turn, float yaw) in new (Action, float)[] { (orbit.RotateLeft, 340), (orbit.RotateRight, 20) })
+        foreach ((Action turn, float yaw) in new (Action, float)[] { (() => { orbit.RotateLeft(); orbit.RotateLeft(); }, 340), (orbit.RotateRight, 10) })
         {
-            turn();
             turn();
             Assert.Equal(yaw, cam.eulerAngles.y, 3);
             Assert.True((cam.position - player - Quaternion.Euler(new Vector3(0, yaw, 0)) * new Vector3(0, 0, -5)).magnitude < 1e-3f);

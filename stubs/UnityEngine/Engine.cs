@@ -201,13 +201,15 @@ namespace UnityEngine
                 }
             }
             HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
+            // Each box's place is taken once per step.
+            List<Vector3> centers = colliders.ConvertAll(c => c.transform.position + ((BoxCollider)c).center);
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     BoxCollider a = (BoxCollider)colliders[i];
                     BoxCollider b = (BoxCollider)colliders[j];
-                    if (!Overlap(a, b))
+                    if (!Overlap(a, b, centers[i] - centers[j]))
                     {
                         continue;
                     }
@@ -232,9 +234,8 @@ namespace UnityEngine
             touching = overlapping;
         }
 
-        static bool Overlap(BoxCollider a, BoxCollider b)
+        static bool Overlap(BoxCollider a, BoxCollider b, Vector3 d)
         {
-            Vector3 d = a.transform.position + a.center - b.transform.position - b.center;
             Vector3 reach = (a.size + b.size) / 2;
             return Math.Abs(d.x) < reach.x && Math.Abs(d.y) < reach.y && Math.Abs(d.z) < reach.z;
         }

@@ -119,9 +119,9 @@ public static class Host
 
     static void Show(TextWriter output)
     {
-        foreach (GameObject root in Scenes.roots)
+        foreach (Transform root in Engine.roots.ToArray())
         {
-            Show(output, root.transform, "");
+            Show(output, root, "");
         }
     }
 

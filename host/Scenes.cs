@@ -1,23 +1,15 @@
 // Stands in for the engine's scenes (their files cannot be had here): builds the menu (0) and the
 // match (1) from code, with the objects and references their scripts reach. Art is blank.
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Kind = TrashFollower.TrashType;
 
 public static class Scenes
 {
-    // The root objects of the scene now loaded, which the host reads the screen from.
-    public static readonly List<GameObject> roots = new List<GameObject>();
-
     static GameObject Make(string name, GameObject parent = null, bool active = true)
     {
         GameObject g = new GameObject(name);
-        if (parent == null)
-        {
-            roots.Add(g);
-        }
-        else
+        if (parent != null)
         {
             g.transform.parent = parent.transform;
         }
@@ -69,7 +61,6 @@ public static class Scenes
 
     public static void Menu()
     {
-        roots.Clear();
         MainCamera();
         GameMenu menu = Make("GameMenu").AddComponent<GameMenu>();
         menu.TileSprites = Sprites(9);
@@ -109,7 +100,6 @@ public static class Scenes
 
     public static void Match()
     {
-        roots.Clear();
         GameObject camera = MainCamera();
         camera.AddComponent<PlayerNameList>();
         camera.AddComponent<Example>();

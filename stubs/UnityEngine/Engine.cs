@@ -17,7 +17,8 @@ namespace UnityEngine
         internal static double now;
         static double fixedNow;
         internal static int? pendingScene;
-        internal static readonly List<Transform> roots = new List<Transform>();
+        // The scene's root objects, in the order they were made.
+        public static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(GameObject, double)> destroyQueue = new List<(GameObject, double)>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();

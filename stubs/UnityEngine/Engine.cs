@@ -193,7 +193,7 @@ namespace UnityEngine
         // OnCollisionEnter.
         static void Physics()
         {
-            List<Collider> colliders = new List<Collider>();
+            List<BoxCollider> colliders = new List<BoxCollider>();
             foreach (Component c in ActiveComponents())
             {
                 if (c is BoxCollider box && box.enabled)
@@ -203,13 +203,13 @@ namespace UnityEngine
             }
             HashSet<(Collider, Collider)> overlapping = new HashSet<(Collider, Collider)>();
             // Each box's place is taken once per step.
-            List<Vector3> centers = colliders.ConvertAll(c => c.transform.position + ((BoxCollider)c).center);
+            List<Vector3> centers = colliders.ConvertAll(c => c.transform.position + c.center);
             for (int i = 0; i < colliders.Count; i++)
             {
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
-                    BoxCollider a = (BoxCollider)colliders[i];
-                    BoxCollider b = (BoxCollider)colliders[j];
+                    BoxCollider a = colliders[i];
+                    BoxCollider b = colliders[j];
                     if (!Overlap(a, b, centers[i] - centers[j]))
                     {
                         continue;

@@ -1,6 +1,6 @@
 // Stands in for the engine's player (it cannot be had here): loads the scenes, runs the frames and
-// turns typed commands into taps, typing and button clicks; after each command it prints the
-// texts on screen.
+// turns typed commands into taps, typing and button clicks; after each command it runs a frame and
+// prints the texts and pictures on screen.
 using System;
 using System.Globalization;
 using System.IO;
@@ -43,6 +43,8 @@ public static class Host
             {
                 output.WriteLine(problem);
             }
+            // As the engine draws the next frame: a touch then a release is a tap.
+            Wait(1 / 60f);
             Show(output);
         }
     }
@@ -125,7 +127,8 @@ public static class Host
         }
     }
 
-    // Each enabled Text on an active object that has text, as path: text.
+    // Each enabled Text on an active object that has text, as path: text, and each enabled Image,
+    // as path: [sprite].
     static void Show(TextWriter output, Transform t, string path)
     {
         if (!t || !t.gameObject.activeInHierarchy)
@@ -137,6 +140,11 @@ public static class Host
         if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
         {
             output.WriteLine(path + ": " + text.text.Replace("\n", " "));
+        }
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.enabled)
+        {
+            output.WriteLine(path + ": [" + (image.sprite ? image.sprite.name : "") + "]");
         }
         foreach (Transform child in t)
         {

@@ -28,9 +28,9 @@ public static class Scenes
         return Make(name, parent).AddComponent<Text>();
     }
 
-    static Image Picture(string name, GameObject parent = null)
+    static Image Picture(string name, GameObject parent = null, bool active = true)
     {
-        return Make(name, parent).AddComponent<Image>();
+        return Make(name, parent, active).AddComponent<Image>();
     }
 
     // Triggers, so that heads get OnTriggerEnter from the litter and the drop points.
@@ -39,16 +39,6 @@ public static class Scenes
         BoxCollider box = g.AddComponent<BoxCollider>();
         box.isTrigger = true;
         box.size = new Vector3(size, 1, size);
-    }
-
-    static Sprite[] Sprites(int count)
-    {
-        Sprite[] sprites = new Sprite[count];
-        for (int i = 0; i < count; i++)
-        {
-            sprites[i] = new Sprite();
-        }
-        return sprites;
     }
 
     static GameObject MainCamera()
@@ -63,29 +53,30 @@ public static class Scenes
     {
         MainCamera();
         GameMenu menu = Make("GameMenu").AddComponent<GameMenu>();
-        menu.TileSprites = Sprites(9);
-        menu.TilePanel = Make("TilePanel", null, false);
+        menu.TileSprites = new Sprite[9];
+        menu.TilePanel = Picture("TilePanel", null, false).gameObject;
         menu.TileButtons = new GameObject[9];
         for (int i = 0; i < 9; i++)
         {
+            menu.TileSprites[i] = new Sprite { name = "tile" + i };
             menu.TileButtons[i] = At(Picture("tx" + i, menu.TilePanel).gameObject, 700 + 120 * (i % 3), 700 - 120 * (i / 3), 0);
             menu.TileButtons[i].AddComponent<SkinSelector>().skinIndex = i;
         }
         menu.SelectionFrame = Picture("SelectionFrame", menu.TilePanel);
         menu.PlayerAvatar = Picture("PlayerAvatar");
-        menu.MatchPanel = Make("MatchPanel", null, false);
+        menu.MatchPanel = Picture("MatchPanel", null, false).gameObject;
         menu.MatchImages = new Image[4];
         for (int i = 0; i < 4; i++)
         {
             menu.MatchImages[i] = Picture("MatchImage" + i, menu.MatchPanel);
         }
-        menu.NamePrompt = Make("NamePrompt", null, false);
+        menu.NamePrompt = Picture("NamePrompt", null, false).gameObject;
         menu.NameInput = Make("NameInput").AddComponent<InputField>();
         menu.PlayerNameText = Label("PlayerNameText");
-        menu.WarningPanel = Make("WarningPanel", null, false);
-        menu.RulePanel = Make("RulePanel", null, false);
+        menu.WarningPanel = Picture("WarningPanel", null, false).gameObject;
+        menu.RulePanel = Picture("RulePanel", null, false).gameObject;
         menu.syImage = Picture("syImage");
-        menu.SoundSprites = Sprites(2);
+        menu.SoundSprites = new[] { new Sprite { name = "sound on" }, new Sprite { name = "sound off" } };
     }
 
     // A head's or drop point's name label: Canvas/Text, with the avatar in Text/Image for heads.
@@ -189,6 +180,6 @@ public static class Scenes
 
         At(Make("joystick"), 150, 150, 0).AddComponent<VirtualJoystick>();
         GameObject help = Make("tishiButton");
-        help.AddComponent<tishiButton>().tsym = Make("helpPage", help, false);
+        help.AddComponent<tishiButton>().tsym = Picture("helpPage", help, false).gameObject;
     }
 }

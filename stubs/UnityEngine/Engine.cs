@@ -376,7 +376,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Assembly-CSharp")).FullName;
+        public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Assembly-CSharp")).FullName;
 
         // No browser here: the address goes to the console.
         public static void OpenURL(string url)

@@ -197,12 +197,15 @@ public class GameMenu : MonoBehaviour
         {
             syImage.GetComponent<Image> ().sprite = SoundSprites[1];
             SoundOn = false;
+            GameObject.Find ("Main Camera").GetComponent<AudioSource> ().Stop ();
         }
         else
         {
             syImage.GetComponent<Image> ().sprite = SoundSprites[0];
             SoundOn = true;
+            GameObject.Find ("Main Camera").GetComponent<AudioSource> ().Play ();
         }
+        SavaGame ();
     }
     private Save CreateSaveGameObject ()
     {

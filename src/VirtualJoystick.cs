@@ -37,9 +37,9 @@ public class VirtualJoystick : MonoBehaviour
     public void OnDrag(Vector2 eventData)
     {
         Vector2 dragVector = eventData - moveBackPos;
-        // Faces a world point built from the screen drag, so the heading comes from the drag
+        // Faces a point offset from the head by the screen drag, so the heading comes from the drag
         // direction, with screen up meaning world forward.
-        GameObject.Find("Playertou").gameObject.transform.LookAt(new Vector3(dragVector.x, 0, dragVector.y));
+        GameObject.Find("Playertou").gameObject.transform.LookAt(GameObject.Find("Playertou").transform.position + new Vector3(dragVector.x, 0, dragVector.y));
         // The knob stays within maxRadius of its rest position.
         float clampedDistance = Mathf.Clamp(Vector3.Magnitude(dragVector), 0, maxRadius);
         transform.position = moveBackPos + dragVector.normalized * clampedDistance;

@@ -279,6 +279,7 @@ public class MatchTests : EngineTest
     public void JoystickTurnsTheHeadAndKeepsTheKnobWithinReach()
     {
         GameObject head = Make("Playertou");
+        head.transform.position = new Vector3(16, 0, -16);
         VirtualJoystick j = Add<VirtualJoystick>("knob");
         j.transform.position = new Vector3(200, 200, 0);
         j.maxRadius = 50;

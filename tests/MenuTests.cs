@@ -99,16 +99,19 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void ToggleSoundFlipsItAndTheSprite()
+    public void ToggleSoundFlipsItTheSpriteAndTheMusicAndSavesIt()
     {
         GameMenu m = Menu();
         Frames(1);
+        AudioSource music = GameObject.Find("Main Camera").GetComponent<AudioSource>();
         m.ToggleSound();
         Assert.False(m.SoundOn);
         Assert.Same(m.SoundSprites[1], m.syImage.sprite);
+        Assert.False(music.isPlaying || Saved.SoundOn);
         m.ToggleSound();
         Assert.True(m.SoundOn);
         Assert.Same(m.SoundSprites[0], m.syImage.sprite);
+        Assert.True(music.isPlaying && Saved.SoundOn);
     }
 
     [Fact]

@@ -19,6 +19,7 @@ public class TrashSorter : MonoBehaviour
     public GameObject[] binPositions;
     public Material[] binMaterials;
     public AudioClip[] scoreSounds;
+    IEnumerator warningRoutine;
     /// <summary>
     /// Member names double as collision tags; currentType.ToString() is compared against the item's
     /// tag, so renaming an entry breaks matching.
@@ -84,7 +85,12 @@ public class TrashSorter : MonoBehaviour
             }
            else if(collision.transform.tag != "dimian"&& collision.transform.tag != "nullVector")
             {
-                StartCoroutine(ShowWarning());
+                if (warningRoutine != null)
+                {
+                    StopCoroutine(warningRoutine);
+                }
+                warningRoutine = ShowWarning();
+                StartCoroutine(warningRoutine);
                
                 // Converts the item's tag into its display name for the warning; unknown tags are
                 // shown as is.
@@ -121,8 +127,7 @@ public class TrashSorter : MonoBehaviour
         
     }
     /// <summary>
-    /// Shows the warning for 3 seconds; overlapping calls can hide it early when the first one
-    /// finishes.
+    /// Shows the warning for 3 seconds; a newer warning stops the older timer first.
     /// </summary>
     IEnumerator ShowWarning()
     {

@@ -306,8 +306,11 @@ public class TrashTailController : MonoBehaviour
                     }
                     hintRoutine = HideMessage();
                     StartCoroutine(hintRoutine);
-                    gameObject.GetComponent<AudioSource>().clip = bjsy[1];
-                    gameObject.GetComponent<AudioSource>().Play();
+                    if (GameMenu.Instance.SoundOn)
+                    {
+                        gameObject.GetComponent<AudioSource>().clip = bjsy[1];
+                        gameObject.GetComponent<AudioSource>().Play();
+                    }
                     GameObject.Destroy(other.gameObject);
                     StartCoroutine(DestroyLater(other.gameObject));
                 }
@@ -394,8 +397,11 @@ public class TrashTailController : MonoBehaviour
                 }
                 hintRoutine = HideMessage();
                 StartCoroutine(hintRoutine);
-                gameObject.GetComponent<AudioSource>().clip = bjsy[1];
-                gameObject.GetComponent<AudioSource>().Play();
+                if (GameMenu.Instance.SoundOn)
+                {
+                    gameObject.GetComponent<AudioSource>().clip = bjsy[1];
+                    gameObject.GetComponent<AudioSource>().Play();
+                }
                 // A wrong piece costs the last tail piece, and both arrays shrink by one to keep
                 // trailPositions one longer than weiba.
                 if (weiba.Length != 0)//尾巴长度不为空 有尾巴

@@ -111,13 +111,14 @@ public class aitou : MonoBehaviour
        
         pathPositions = new Vector3[2];
         pathPositions[0] = this.gameObject.transform.position;
-        // The name is cut to 4 characters for the drop-off label after the rival's own label
-        // already shows the full name.
-        if (aiName.Length > 4)
+        // The name is cut to 4 characters for the drop-off label only; the rival's own label and
+        // the ranking keep the full name.
+        string tfdName = aiName;
+        if (tfdName.Length > 4)
         {
-            aiName= aiName.Remove(4);
+            tfdName = tfdName.Remove(4);
         }
-        GameObject.Find("aitfd"+ customerId).transform.Find("Canvas").Find("Text").transform.GetComponent<Text>().text = aiName+"\n的投放点";
+        GameObject.Find("aitfd"+ customerId).transform.Find("Canvas").Find("Text").transform.GetComponent<Text>().text = tfdName+"\n的投放点";
         // customerId is 1-based here, since AiTileIndices is indexed by customerId - 1.
         this.gameObject.transform.Find("Canvas").Find("Text").transform.Find("Image").GetComponent<Image>().sprite = GameMenu.Instance.TileSprites[GameMenu.Instance.AiTileIndices[customerId - 1]] ;
     }
@@ -131,11 +132,9 @@ public class aitou : MonoBehaviour
             return;
         }
         // Once the chain is long enough, the drop-off becomes the target; the threshold is
-        // rerolled each tick until delivery empties the tail.
+        // rerolled when delivery empties the tail.
         if(tail.Length >= returnThreshold)
         {
-            returnThreshold = Random.Range(23, 28);
-            
             target = GameObject.Find("aitfd" +customerId).gameObject;
             if (target != null)
             {
@@ -304,6 +303,7 @@ public class aitou : MonoBehaviour
                     // After delivery the chain is empty and the history goes back to two entries,
                     // restoring the tail.Length + 1 rule.
                     tail = new GameObject[0];
+                    returnThreshold = Random.Range(23, 28);
                     pathPositions = new Vector3[2];
                     pathPositions[0] = this.gameObject.transform.position;
 

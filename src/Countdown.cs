@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 public class Countdown : MonoBehaviour
 {
     public Text TimeText;
-    int mumite;
+    int minute;
     int second;
     public bool IsPaused;
     public GameObject ResultPanel;
@@ -75,15 +75,15 @@ public class Countdown : MonoBehaviour
                 }
                 // For example 125 seconds becomes 2 minutes and 5 seconds, shown as "02:05"; the
                 // leading "0" assumes fewer than 10 minutes.
-                mumite = TotalTime / 60;
+                minute = TotalTime / 60;
                 second = TotalTime % 60;
                 if (second >= 10)
                 {
-                    TimeText.text = "0" + mumite + ":" + second;
+                    TimeText.text = "0" + minute + ":" + second;
                 }
                 else
                 {
-                    TimeText.text = "0" + mumite + ":0" + second;
+                    TimeText.text = "0" + minute + ":0" + second;
                 }
 
 

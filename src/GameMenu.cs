@@ -160,22 +160,18 @@ public class GameMenu : MonoBehaviour
     IEnumerator pipei ()
     {
         MatchImages[0].sprite = TileSprites[TileIndex];
-        float sjsd1 = Random.Range (0f, 1f);
-        yield return new WaitForSeconds (sjsd1);
+        yield return new WaitForSeconds (Random.Range (0f, 1f));
         // The int overload of Random.Range excludes its maximum, giving 0–8, so TileSprites needs
         // at least 9 entries.
         AiTileIndices[0] = Random.Range (0, 9);
         MatchImages[1].sprite = TileSprites[AiTileIndices[0]];
-        float sjsd2 = Random.Range (0f, 1f);
-        yield return new WaitForSeconds (sjsd2);
+        yield return new WaitForSeconds (Random.Range (0f, 1f));
         AiTileIndices[1] = Random.Range (0, 9);
         MatchImages[2].sprite = TileSprites[AiTileIndices[1]];
-        float sjsd3 = Random.Range (0f, 1f);
-        yield return new WaitForSeconds (sjsd3);
+        yield return new WaitForSeconds (Random.Range (0f, 1f));
         AiTileIndices[2] = Random.Range (0, 9);
         MatchImages[3].sprite = TileSprites[AiTileIndices[2]];
-        float sjsd4 = Random.Range (0f, 1f);
-        yield return new WaitForSeconds (sjsd4);
+        yield return new WaitForSeconds (Random.Range (0f, 1f));
 
         SavaGame ();
         // Scene index 1 must be the match scene in the build settings.

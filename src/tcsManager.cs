@@ -76,7 +76,7 @@ public class tcsManager : MonoBehaviour
         // {5,8,5,2}: 2, 1, 3, 4.
         for (int i = 0; i < Ranking.Length; i++)
         {
-            int x = 4;
+            int rank = Ranking.Length;
             for (int j = 0; j < Ranking.Length; j++)
             {
                 if (Ranking[i].Score >= Ranking[j].Score)
@@ -85,16 +85,16 @@ public class tcsManager : MonoBehaviour
                     {
                         if (i < j)
                         {
-                            x--;
+                            rank--;
                         }
                     }
                     else
                     {
-                        x--;
+                        rank--;
                     }
                 }
             }
-            Ranking[i].Rank = x;
+            Ranking[i].Rank = rank;
         }
         for (int i = 0; i < Ranking.Length; i++)
         {

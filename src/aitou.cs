@@ -103,10 +103,9 @@ public class aitou : MonoBehaviour
        
         if (target != null)
         {
-            Vector3 tar = target.transform.position - this.gameObject.transform.position;
             // Passes a direction vector to LookAt, which takes a point, so the initial facing is
             // approximate until FixedUpdate turns it.
-            this.gameObject.transform.LookAt(tar);
+            this.gameObject.transform.LookAt(target.transform.position - this.gameObject.transform.position);
         }
        
         pathPositions = new Vector3[2];
@@ -311,19 +310,9 @@ public class aitou : MonoBehaviour
             }
             else if (other.tag == "sw")
             {
-                bool sfcg = false;
                 // Integer roll 0–5 against correctChance: with 3 it succeeds half the time, with 4
                 // or 5 more often; experts always succeed.
-                float jlp = Random.Range(0, 6);
-                if (jlp < correctChance || isExpert == true )
-                {
-                    sfcg = true;
-                }
-                else
-                {
-                    sfcg = false;
-                }
-                if (sfcg)
+                if (Random.Range(0, 6) < correctChance || isExpert == true )
                 {
                     // Chains longer than 30 stop growing; the item is still consumed.
                     if (tail.Length > 30)//尾巴长的时候不能扩展
@@ -425,8 +414,7 @@ public class aitou : MonoBehaviour
                     }
                 // Each consumed item is replaced by a random prefab at a free integer cell in
                 // -16..15, using "sw" local coordinates.
-                int tmp;
-                tmp = Random.Range(0, trashPrefabs.Length);
+                int prefabIndex = Random.Range(0, trashPrefabs.Length);
                 bool occupied;
                 int posX;
                 int posZ;
@@ -446,7 +434,7 @@ public class aitou : MonoBehaviour
                         }
                     }
                 } while (occupied);
-                GameObject spawned = Instantiate(trashPrefabs[tmp], new Vector3(posX, 0, posZ), trashPrefabs[tmp].transform.rotation);
+                GameObject spawned = Instantiate(trashPrefabs[prefabIndex], new Vector3(posX, 0, posZ), trashPrefabs[prefabIndex].transform.rotation);
                 spawned.transform.parent = GameObject.Find("sw").transform;
                 spawned.transform.localPosition = new Vector3(posX, 0, posZ);
             }

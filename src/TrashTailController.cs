@@ -75,19 +75,19 @@ public class TrashTailController : MonoBehaviour
     {
         for (int i = 0; i < 4; i++)
         {
-            int w = UnityEngine.Random.Range(0, trashPrefabs.Length);
-            int a, b;
+            int prefabIndex = UnityEngine.Random.Range(0, trashPrefabs.Length);
+            int posX, posZ;
             bool dqzb;
             // Loops until a free cell is found, so this never returns if every one of the 32 by 32
             // cells is already occupied.
             do
             {
                 dqzb = false;
-                a = UnityEngine.Random.Range(-16, 16);
-                b = UnityEngine.Random.Range(-16, 16);
+                posX = UnityEngine.Random.Range(-16, 16);
+                posZ = UnityEngine.Random.Range(-16, 16);
                 foreach (Transform item in GameObject.Find("sw").transform)
                 {
-                    if (Math.Abs(item.gameObject.transform.localPosition.x - a) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - b) < 0.1f)
+                    if (Math.Abs(item.gameObject.transform.localPosition.x - posX) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - posZ) < 0.1f)
                     {
                         dqzb = true;
                     }
@@ -95,11 +95,11 @@ public class TrashTailController : MonoBehaviour
             }
 
             while (dqzb);
-            GameObject p = Instantiate(trashPrefabs[w], new Vector3(a, 0, b), trashPrefabs[w].transform.rotation);
+            GameObject p = Instantiate(trashPrefabs[prefabIndex], new Vector3(posX, 0, posZ), trashPrefabs[prefabIndex].transform.rotation);
             // Parenting under "sw" is what makes the piece count toward trashCount and the
             // occupied-cell checks.
             p.transform.parent = GameObject.Find("sw").transform;
-            p.transform.localPosition = new Vector3(a, 0, b);
+            p.transform.localPosition = new Vector3(posX, 0, posZ);
         }
         wdname = GameMenu.Instance.playerName;//获取玩家名字
         currentBin.transform.position = binPositions[0].transform.position;//初始是绿
@@ -142,17 +142,17 @@ public class TrashTailController : MonoBehaviour
         if (trashCount < 20 && spawnTimer >= spawnInterval)
         {
             spawnTimer = 0;
-            int w = UnityEngine.Random.Range(0, trashPrefabs.Length);
-            int a, b;
+            int prefabIndex = UnityEngine.Random.Range(0, trashPrefabs.Length);
+            int posX, posZ;
             bool dqzb;
             do
             {
                 dqzb = false;
-                a = UnityEngine.Random.Range(-16, 16);
-                b = UnityEngine.Random.Range(-16, 16);
+                posX = UnityEngine.Random.Range(-16, 16);
+                posZ = UnityEngine.Random.Range(-16, 16);
                 foreach (Transform item in GameObject.Find("sw").transform)
                 {
-                    if (Math.Abs(item.gameObject.transform.localPosition.x - a) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - b) < 0.1f)
+                    if (Math.Abs(item.gameObject.transform.localPosition.x - posX) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - posZ) < 0.1f)
                     {
                         dqzb = true;
                     }
@@ -160,9 +160,9 @@ public class TrashTailController : MonoBehaviour
             }
 
             while (dqzb);
-            GameObject p = Instantiate(trashPrefabs[w], new Vector3(a, 0, b), trashPrefabs[w].transform.rotation);
+            GameObject p = Instantiate(trashPrefabs[prefabIndex], new Vector3(posX, 0, posZ), trashPrefabs[prefabIndex].transform.rotation);
             p.transform.parent = GameObject.Find("sw").transform;
-            p.transform.localPosition = new Vector3(a, 0, b);
+            p.transform.localPosition = new Vector3(posX, 0, posZ);
         }
         if (isHalted == false)
         {
@@ -438,17 +438,17 @@ public class TrashTailController : MonoBehaviour
             }
             // Each collected or discarded piece is replaced at once so ground litter stays about
             // the same.
-            int w = UnityEngine.Random.Range(0, trashPrefabs.Length);
-            int a, b;
+            int prefabIndex = UnityEngine.Random.Range(0, trashPrefabs.Length);
+            int posX, posZ;
             bool dqzb;
             do
             {
                 dqzb = false;
-                a = UnityEngine.Random.Range(-16, 16);
-                b = UnityEngine.Random.Range(-16, 16);
+                posX = UnityEngine.Random.Range(-16, 16);
+                posZ = UnityEngine.Random.Range(-16, 16);
                 foreach (Transform item in GameObject.Find("sw").transform)
                 {
-                    if (Math.Abs(item.gameObject.transform.localPosition.x - a) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - b) < 0.1f)
+                    if (Math.Abs(item.gameObject.transform.localPosition.x - posX) < 0.1f && Math.Abs(item.gameObject.transform.localPosition.z - posZ) < 0.1f)
                     {
                         dqzb = true;
                     }
@@ -456,9 +456,9 @@ public class TrashTailController : MonoBehaviour
             }
 
             while (dqzb);
-            GameObject ojbwz = Instantiate(trashPrefabs[w], new Vector3(a, 0, b), trashPrefabs[w].transform.rotation);
+            GameObject ojbwz = Instantiate(trashPrefabs[prefabIndex], new Vector3(posX, 0, posZ), trashPrefabs[prefabIndex].transform.rotation);
             ojbwz.transform.parent = GameObject.Find("sw").transform;
-            ojbwz.transform.localPosition = new Vector3(a, 0, b);
+            ojbwz.transform.localPosition = new Vector3(posX, 0, posZ);
         }
     }
     /// <summary>

@@ -34,9 +34,9 @@ public class VirtualJoystick : MonoBehaviour
         }    
     }
 
-    public void OnDrag(Vector2 eventData)
+    public void OnDrag(Vector2 pointerPosition)
     {
-        Vector2 dragVector = eventData - moveBackPos;
+        Vector2 dragVector = pointerPosition - moveBackPos;
         // Faces a point offset from the head by the screen drag, so the heading comes from the drag
         // direction, with screen up meaning world forward.
         GameObject.Find("Playertou").gameObject.transform.LookAt(GameObject.Find("Playertou").transform.position + new Vector3(dragVector.x, 0, dragVector.y));

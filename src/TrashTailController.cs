@@ -403,9 +403,11 @@ public class TrashTailController : MonoBehaviour
                     gameObject.GetComponent<AudioSource>().Play();
                 }
                 // A wrong piece costs the last tail piece, and both arrays shrink by one to keep
-                // trailPositions one longer than weiba.
+                // trailPositions one longer than weiba. The piece leaves "shejihe" at once, so
+                // that a rebuild in the same step does not count it before Destroy takes effect.
                 if (weiba.Length != 0)//尾巴长度不为空 有尾巴
                 {
+                    weiba[weiba.Length - 1].transform.parent = null;
                     GameObject.Destroy(weiba[weiba.Length - 1].gameObject);//销毁最后一节尾巴
                     GameObject.Destroy(other.gameObject);//销毁接触到的垃圾
                     StartCoroutine(DestroyLater(other.gameObject));

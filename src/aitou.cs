@@ -367,7 +367,9 @@ public class aitou : MonoBehaviour
                     if(tail.Length != 0)
                     {
                         // A wrong pickup costs the last chain item and its history slot, keeping
-                        // the length rule.
+                        // the length rule. It leaves wasteBinParent at once, so that a rebuild in the
+                        // same step does not count it before Destroy takes effect.
+                        tail[tail.Length - 1].transform.parent = null;
                         Destroy(tail[tail.Length - 1].gameObject);
                         Destroy(other.gameObject);
                         StartCoroutine(DestroyLater(other.gameObject));

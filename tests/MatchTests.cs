@@ -204,6 +204,11 @@ public class MatchTests : EngineTest
         Assert.False(p.GetComponent<BoxCollider>().enabled);
         Assert.Equal("wb", p.tag);
         Assert.Equal(5, sw.transform.childCount);
+        On(P[0], head);
+        // A wrong and a matching piece in one step: the lost piece is not counted back in.
+        GameObject.Instantiate(P[1], head.transform.position, P[1].transform.rotation);
+        On(P[0], head);
+        Assert.True(t.weiba.Length == 2 && t.weiba.All(w => w != null) && t.trailPositions.Length == 4);
         for (int i = 0; i < 30; i++)
         {
             p = On(P[0], head);
@@ -264,6 +269,13 @@ public class MatchTests : EngineTest
         On(P[0], h);
         Assert.Equal(2, a.tail.Length);
         a.isExpert = false;
+        // Seeded so that, in one step, the first of two pieces fails its roll and the second
+        // passes: the lost piece is not counted back in.
+        a.correctChance = 3;
+        UnityEngine.Random.InitState(2);
+        GameObject.Instantiate(P[0], h.transform.position, P[0].transform.rotation);
+        On(P[0], h);
+        Assert.True(a.tail.Length == 2 && a.tail.All(w => w != null) && a.pathPositions.Length == 4);
         a.correctChance = 0;
         On(P[0], h);
         Assert.Equal(new[] { near }, a.tail);
